@@ -1,0 +1,5 @@
+public enum AudioName
+{
+    Click1,
+    ShowPopup
+}
