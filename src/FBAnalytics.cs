@@ -70,11 +70,7 @@ public class FBAnalytics : MonoSingleton<FBAnalytics>
 
     public void TrackUnlockItem(int itemId, int gameCount)
     {
-        string evenName = "buy_item_" + itemId;
-        Parameter[] parameters = new Parameter[] {
-            new Parameter("gameCount",(long)gameCount)
-        };
-        FirebaseAnalytics.LogEvent(evenName, parameters);
+        FirebaseAnalytics.LogEvent("buy_item_" + itemId, new Parameter("gameCount", gameCount));
     }
     public void TrackGamePlayLength(float length)
     {
@@ -83,13 +79,11 @@ public class FBAnalytics : MonoSingleton<FBAnalytics>
     public void TrackButton(string btnName)
     {
         // A null btnName throws here; lowercasing makes "Play" and "play" the same event.
-        string evenName = "button_" + btnName.ToLower();
-        FirebaseAnalytics.LogEvent(evenName);
+        FirebaseAnalytics.LogEvent("button_" + btnName.ToLower());
     }
     public void TrackClickRateUs(string btnName)
     {
-        string evenName = "rate_us_" + btnName.ToLower();
-        FirebaseAnalytics.LogEvent(evenName);
+        FirebaseAnalytics.LogEvent("rate_us_" + btnName.ToLower());
     }
     public void TrackClickPromotion(string btnName)
     {
@@ -102,24 +96,17 @@ public class FBAnalytics : MonoSingleton<FBAnalytics>
 
     public void TrackWatchVideoAds(string location)
     {
-        string evenName = "video_" + location.ToLower();
-        FirebaseAnalytics.LogEvent(evenName);
+        FirebaseAnalytics.LogEvent("video_" + location.ToLower());
     }
 
     public void TrackBuyIAP(string pack, int gameCount)
     {
-        string evenName = "iap_buy_" + pack;
-        Parameter parameters = new Parameter("gameCount", (long)gameCount);
-
-        FirebaseAnalytics.LogEvent(evenName, parameters);
+        FirebaseAnalytics.LogEvent("iap_buy_" + pack, new Parameter("gameCount", gameCount));
     }
 
     public void TrackBuyIAPSuccess(string pack, int gameCount)
     {
-        string evenName = "iap_success" + pack;
-        Parameter parameters = new Parameter("gameCount", (long)gameCount);
-
-        FirebaseAnalytics.LogEvent(evenName, parameters);
+        FirebaseAnalytics.LogEvent("iap_success" + pack, new Parameter("gameCount", gameCount));
     }
 
     public void TrackScreen(string screenName, string screenClass)
