@@ -25,24 +25,21 @@ public class PiecesController : MonoBehaviour
     {
         for (int i = 0; i < piecesSlide.Length; i++)
         {
-            PiecesSlide element = piecesSlide[i];
-            element.StopChangePositionAction += StopChangePositionHandler;
+            piecesSlide[i].StopChangePositionAction += StopChangePositionHandler;
         }
     }
     void InitDetectHitHandler()
     {
         for (int i = 0; i < piecesSlide.Length; i++)
         {
-            PiecesSlide element = piecesSlide[i];
-            element.DetectHitEvent += OnHitHandler;
+            piecesSlide[i].DetectHitEvent += OnHitHandler;
         }
     }
     void ChangePhysicsMaterial(PhysicsMaterial2D material)
     {
         for (int i = 0; i < piecesSlide.Length; i++)
         {
-            PiecesSlide element = piecesSlide[i];
-            element.collider.sharedMaterial = material;
+            piecesSlide[i].collider.sharedMaterial = material;
         }
     }
 
