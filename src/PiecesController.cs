@@ -60,7 +60,7 @@ public class PiecesController : MonoBehaviour
                     if (MonoSingleton<GameController>.Instance.currentScore > 0)
                     {
                         MonoSingleton<GameController>.Instance.GameOver();
-                        StopAllChangePositionElement();
+                        StopAllCheckChangePositionElement();
                     }
                     MonoSingleton<GameController>.Instance.recipe.isAllowSpawn = true;
                     Destroy(gameObject);
@@ -96,7 +96,7 @@ public class PiecesController : MonoBehaviour
                     if (MonoSingleton<GameController>.Instance.currentScore > 0)
                     {
                         MonoSingleton<GameController>.Instance.GameOver();
-                        StopAllChangePositionElement();
+                        StopAllCheckChangePositionElement();
                     }
                     hit = null;
                     MonoSingleton<GameController>.Instance.recipe.isAllowSpawn = true;
@@ -125,7 +125,7 @@ public class PiecesController : MonoBehaviour
         }
     }
 
-    void StopAllChangePositionElement()
+    void StopAllCheckChangePositionElement()
     {
         for (int i = 0; i < piecesSlide.Length; i++)
         {
