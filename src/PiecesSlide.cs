@@ -40,9 +40,9 @@ public class PiecesSlide : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares positions sampled 0.2 seconds apart. pos starts at zero, so the first pass only
-    /// matches a part sitting at the origin. Once hasStopChangePosition is set it is never reset
-    /// here, so later checks end at once without invoking.
+    /// Compares positions sampled 0.1 seconds apart, every 0.2 seconds. pos starts at zero, so
+    /// the first pass only matches a part sitting at the origin. Once hasStopChangePosition is set
+    /// it is never reset here, so later checks end at once without invoking.
     /// </summary>
     IEnumerator IECheckingStopChangePosition()
     {
