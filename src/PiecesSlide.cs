@@ -50,8 +50,7 @@ public class PiecesSlide : MonoBehaviour
 
         while (hasStopChangePosition == false)
         {
-            Vector3 detectPos = pos - transform.position;
-            if (detectPos == Vector3.zero)
+            if (pos - transform.position == Vector3.zero)
             {
                 hasStopChangePosition = true;
                 StopChangePositionAction?.Invoke();
