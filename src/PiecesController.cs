@@ -160,7 +160,7 @@ public class PiecesController : MonoBehaviour
 
         Debug.Log("Done - next to spwan new material");
 
-        // Add to hand before AddScore so the allowed-number check sees the new piece.
+        // Add to hand first, so the allowed-number check below counts the new piece.
         MonoSingleton<GameController>.Instance.hand.AddPiecesToHand(this);
         MonoSingleton<GameController>.Instance.AddScore();
         if (MonoSingleton<GameController>.Instance.IsExceedAllowedNumber())
